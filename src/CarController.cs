@@ -207,6 +207,11 @@ public class CarController : MonoBehaviour {
 			breakpad.transform.localRotation=Quaternion.Euler(90,180,0);
 			power = 0.0f;
 			brake = 0.0f;
+			// The engine counts as started once the idle loop plays; the horn needs it.
+			if (carIdle_audio.isPlaying) {
+				StartTheCar = true;
+				EngineStart = false;
+			}
 					
 					int j= 0;
 					

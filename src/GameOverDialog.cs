@@ -36,6 +36,7 @@ public class GameOverDialog
 		this.button_mainmenu = (GUISkin)Resources.Load("GUISkins/Game Play/Button_Menu", typeof(GUISkin));
 		this.button_next = (GUISkin)Resources.Load("GUISkins/Game Play/Button_Next", typeof(GUISkin));
 		this.leaderBoard = (GUISkin)Resources.Load("GUISkins/Game Play/LeaderBoard",typeof(GUISkin));
+		this.Button_Restart_onpause = (GUISkin)Resources.Load("GUISkins/Game Play/Button_Restart_onpause", typeof(GUISkin));
 		// The dialog is raised 20 pixels and made 50 pixels taller than its scaled texture.
 		this.rect = new Rect((float)(Screen.width / 2) - Utils.getX(this.dialog.width) / 2f, (float)(Screen.height / 2) - Utils.getY(this.dialog.height) / 2f - 20f, Utils.getX(this.dialog.width), Utils.getY(this.dialog.height) + 50f);
 		this.button_next.label.fontSize = (int)Utils.getX(38f);
@@ -170,8 +171,6 @@ public class GameOverDialog
 				}
 			}
 			if(this.Check){
-				// Button_Restart_onpause is never assigned in the shown code, so this branch reads
-				// a null skin when the game is complete.
 				GUI.skin = this.Button_Restart_onpause;
 				if (GUI.Button(new Rect(num + Utils.getX(-0.1f), Utils.getY(320f), Utils.getX(this.Button_Restart_onpause.button.active.background.width), Utils.getY(this.Button_Restart_onpause.button.active.background.height)), string.Empty))
 				{

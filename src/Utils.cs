@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales positions and sizes laid out for an 800x480 screen to the real screen.
+/// </summary>
+public class Utils {
+	public static float getX (float x) {
+		return x * Screen.width / 800f;
+	}
+
+	public static float getY (float y) {
+		return y * Screen.height / 480f;
+	}
+}

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -67,7 +68,7 @@ namespace UnityEngine
 			c.gameObject = this;
 			// As Unity's loading does, each serialized settings class field gets an instance.
 			foreach (var f in typeof(T).GetFields ())
-				if (f.FieldType.IsClass && f.FieldType.IsSerializable && f.FieldType != typeof(string) && !f.FieldType.IsArray && f.GetValue (c) == null)
+				if (f.FieldType.IsClass && (f.FieldType.Attributes & TypeAttributes.Serializable) != 0 && f.FieldType != typeof(string) && !f.FieldType.IsArray && f.GetValue (c) == null)
 					f.SetValue (c, Activator.CreateInstance (f.FieldType));
 			components.Add (c);
 			return c;

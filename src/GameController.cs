@@ -60,6 +60,7 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	public void GameOverMessage (int type) {
 		isGameover = true;
+		// A car still waiting to be enabled (the trailer) has not started its idle sound.
 		foreach (CarController car in FindObjectsOfType(typeof(CarController)) as CarController[])
 			if (car.enabled)
 				car.stopAllSounds ();

@@ -47,7 +47,6 @@ namespace UnityEngine
 		}
 		// Unity's order: about z, then x, then y.
 		public static Quaternion Euler (float x, float y, float z) { return Axis (y, 0, 1, 0) * Axis (x, 1, 0, 0) * Axis (z, 0, 0, 1); }
-		public static Quaternion Euler (Vector3 e) { return Euler (e.x, e.y, e.z); }
 
 		public Vector3 eulerAngles {
 			get {

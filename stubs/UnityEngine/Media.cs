@@ -34,7 +34,6 @@ namespace UnityEngine
 		bool announced;
 
 		public bool isPlaying { get { return Time.time >= startAt && (loop || clip == null || Time.time < startAt + clip.length); } }
-		public void Play () { PlayDelayed (0); }
 		public void PlayDelayed (float delay)
 		{
 			startAt = Time.time + delay;

@@ -23,8 +23,8 @@ public class CameraSwitch : MonoBehaviour {
 		if (Input.GetMouseButtonDown (0)) {
 						if (Physics.Raycast (CraneRay, out hit)) {
 								if (hit.collider.gameObject == this.transform.gameObject) {
-			// Taps are ignored while paused or after game over.
-			if(!GameController.isGameover && !GameController.isPaused){
+			// Taps are ignored while paused, after game over, or while no car is marked.
+			if(!GameController.isGameover && !GameController.isPaused && InsideCamera != null){
 								if (!inside) {
 			
 										InsideCamera.enabled = false;

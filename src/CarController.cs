@@ -431,13 +431,16 @@ public class CarController : MonoBehaviour {
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;
 	
-			// While braking, all four wheels brake and the rear drive torque is zeroed. Otherwise
-			// every brake is cleared and all four wheels get power.
+			// While braking, all four wheels brake and their drive torque is zeroed. Otherwise
+			// every brake is cleared, the rear wheels get power, and the front ones too with
+			// four-wheel drive.
 			if (brake >0) { 
 				GetCollider(0).brakeTorque = brake;
 				GetCollider(1).brakeTorque = brake;
 				GetCollider(2).brakeTorque = brake;
 				GetCollider(3).brakeTorque = brake;
+				GetCollider(0).motorTorque = 0.0f;
+				GetCollider(1).motorTorque = 0.0f;
 				GetCollider(2).motorTorque = 0.0f;
 				GetCollider(3).motorTorque = 0.0f;
 			}
@@ -448,8 +451,8 @@ public class CarController : MonoBehaviour {
 				GetCollider(2).brakeTorque = 0;
 				GetCollider(3).brakeTorque = 0;
 			
-				GetCollider(0).motorTorque = power;
-				GetCollider(1).motorTorque = power;	
+				GetCollider(0).motorTorque = 0.0f;
+				GetCollider(1).motorTorque = 0.0f;	
 				GetCollider(2).motorTorque = power;
 				GetCollider(3).motorTorque = power;
                         if(isFourWheelDrive)

@@ -99,9 +99,6 @@ public class Detection : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Every saved preference is wiped on every frame while this component is alive.
-		PlayerPrefs.DeleteAll();
-		
 		// This runs before the vehicle checks, so the road heap is removed once the dig count
 		// reaches zero whichever vehicle is selected.
 		if(EXCUVATOR.manytimes==0){

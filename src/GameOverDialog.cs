@@ -134,6 +134,7 @@ public class GameOverDialog
 				{
 					if ((float)j <= this.starsCounter)
 					{
+						GUI.DrawTexture(new Rect(x, this.rect.y + Utils.getY(60f), Utils.getX(this.stars[j].width), Utils.getY(this.stars[j].height)), this.stars[j]);
 						x += Utils.getX(70f);
 					}
 				}

@@ -7,7 +7,7 @@ public class JobTests {
 	public void DriveWithTheMouse () {
 		Player.Open ("crane");
 		Player.Do ("hold 730 100 1");
-		Assert.Equal (new float[] { 600, 600, 600, 600, 0, 0, 0, 0 }, Player.Motors ("crane"));
+		Assert.Equal (new float[] { 0, 0, 600, 600, 0, 0, 0, 0 }, Player.Motors ("crane"));
 		Assert.Equal (65, Player.Get ("Gas").transform.localRotation.eulerAngles.x, 1);
 		float pitch = Player.Car ("crane").carIdle_audio.pitch;
 		Assert.True (pitch > 1.3f);
@@ -26,9 +26,9 @@ public class JobTests {
 	public void DriveByTouch () {
 		Player.Open ("crane", touch: true);
 		Player.Do ("hold 730 100 0.5");
-		Assert.Equal (600, Player.Wheel ("crane", 0).motorTorque);
+		Assert.Equal (600, Player.Wheel ("crane", 2).motorTorque);
 		Player.Do ("tap 720 230", "hold 730 100 0.2");
-		Assert.Equal (-600, Player.Wheel ("crane", 0).motorTorque);
+		Assert.Equal (-600, Player.Wheel ("crane", 2).motorTorque);
 		Player.Do ("hold 620 100 0.2");
 		Assert.Equal (100, Player.Wheel ("crane", 3).brakeTorque);
 		Player.Do ("wait 0.1");

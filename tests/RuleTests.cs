@@ -4,13 +4,14 @@ using Xunit;
 /// <summary>The rules and branches that the jobs rest on.</summary>
 public class RuleTests {
 	[Fact]
-	public void GearFlipsBackAndBrakeTakesTheRearWheelsMotor () {
+	public void GearFlipsBackFourWheelDriveTurnsTheFrontAndBrakeTakesEveryMotor () {
 		Player.Open ("crane");
+		Player.Car ("crane").isFourWheelDrive = true;
 		Player.Do ("tap 720 230", "tap 720 230", "hold 730 100 0.2");
-		Assert.Equal (600, Player.Wheel ("crane", 0).motorTorque);
-		Player.Do ("hold 620 100 0.2");
+		Assert.Equal (new float[] { 600, 600, 600, 600, 0, 0, 0, 0 }, Player.Motors ("crane"));
+		Player.Do ("drag 730 100 400 300", "wait 0.1", "hold 620 100 0.2");
 		Assert.Equal (new float[] { 100, 100, 100, 100 }, Player.Brakes ("crane"));
-		Assert.Equal (0, Player.Wheel ("crane", 3).motorTorque);
+		Assert.Equal (new float[] { 0, 0, 0, 0, 0, 0, 0, 0 }, Player.Motors ("crane"));
 	}
 
 	[Fact]
@@ -18,7 +19,7 @@ public class RuleTests {
 		foreach (bool touch in new[] { true, false }) {
 			Player.Open ("crane", touch);
 			Player.Do ("drag 730 100 400 300", "wait 0.1");
-			Assert.Equal (touch ? 0 : 600, Player.Wheel ("crane", 0).motorTorque);
+			Assert.Equal (touch ? 0 : 600, Player.Wheel ("crane", 2).motorTorque);
 		}
 	}
 
@@ -87,6 +88,7 @@ public class RuleTests {
 		Assert.Null (Player.Car ("excavator"));
 		Assert.False (Player.Car ("truck").iscollided);
 		Assert.Equal (1, Player.Drawn ("texture gamecomplete dialog"));
+		Assert.Equal (1, Player.Drawn ("label \"0:"));
 		Player.Open ("plough", gameOver: true);
 		Player.Do ("move SnowHeap 0 1 40");
 		Assert.Equal ("(0, 1, 0)", Player.Get ("plough").transform.position.ToString ());

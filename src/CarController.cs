@@ -68,7 +68,7 @@ public class CarController : MonoBehaviour {
 		bool isMouseUp = false;
 		public bool iscollided;
 
-		int platform;
+		RuntimePlatform platform;
 		RaycastHit hitt = new RaycastHit();
 		public int i = 0;
 		RaycastHit hit = new RaycastHit();
@@ -101,7 +101,7 @@ public class CarController : MonoBehaviour {
 			apply_brakes = false;
 
 
-			platform = ((int)Application.platform);
+			platform = Application.platform;
 				// carscript refers to this same component.
 				carscript = (CarController)transform.GetComponent ("CarController");
 				flag = false;
@@ -133,8 +133,8 @@ public class CarController : MonoBehaviour {
 
 			// The steer preference scales divider inversely. The default of 15 gives 270 / 15 =
 			// 18, and a setting of 30 gives 9. A stored 0 would divide by zero.
-			divider = (270.0f) / (PlayerPrefs.GetInt("steer",15));
-            isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1 ? true : false;
+			divider = 270.0f / PlayerPrefs.GetInt("steer",15);
+            isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1;
 
 			sound_carIdle = (AudioClip)Resources.Load ("Sounds/Car Idle", typeof(AudioClip));
 			handleTexture = (Texture2D)Resources.Load ("handle", typeof(Texture2D));
@@ -219,9 +219,8 @@ public class CarController : MonoBehaviour {
 			Touch touch;
 			int touchCount = Input.touchCount;
 					if (touchCount == 0) {
-							// The platform numbers are compared as raw enum values. On these,
-							// lifting all fingers releases both pedals.
-							if(platform==11||platform==8)
+							// On phones, lifting all fingers releases both pedals.
+							if(platform==RuntimePlatform.Android||platform==RuntimePlatform.IPhonePlayer)
 							{
 								power = 0.0f;
 								brake = 0.0f;
@@ -233,13 +232,11 @@ public class CarController : MonoBehaviour {
 					}
 			
 
-			bool once = true;
 			
 			touchDown = false;
 
-			// Platforms 0 and 7 use the mouse path; every other platform uses the touch loops
-			// below.
-			if(platform==0||platform == 7)
+			// The editors use the mouse path; every other platform uses the touch loops below.
+			if(platform==RuntimePlatform.OSXEditor||platform == RuntimePlatform.WindowsEditor)
 			{
 					ray = hcamera.ScreenPointToRay(Input.mousePosition);
 					if (Physics.Raycast (ray, out hit)) 
@@ -384,7 +381,7 @@ public class CarController : MonoBehaviour {
 			}
 					
 					
-		if (carIdle_audio.isPlaying && touchDown && once) {
+		if (carIdle_audio.isPlaying && touchDown) {
 			if (carIdle_audio.pitch <= 1.4f) {
 				carIdle_audio.pitch += 0.01f;
                 apply_gas = true;
@@ -426,7 +423,7 @@ public class CarController : MonoBehaviour {
 		
 	
 			
-			power = power*enginePower*1f;
+			power = power*enginePower;
 					
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;

@@ -16,7 +16,7 @@ public class ConfirmationExitDialog
 		button_yes = (GUISkin)Resources.Load("GUISkins/Game Play/Button_Yes", typeof(GUISkin));
 		button_no = (GUISkin)Resources.Load("GUISkins/Game Play/Button_No", typeof(GUISkin));
 		// The dialog is centred on screen; Utils.getX and Utils.getY scale the texture size.
-		this.rect = new Rect((float)(Screen.width / 2) - Utils.getX(dialog.width) / 2f, (float)(Screen.height / 2) - Utils.getY(dialog.height) / 2f, Utils.getX(dialog.width), Utils.getY(dialog.height));
+		this.rect = new Rect(Screen.width / 2 - Utils.getX(dialog.width) / 2f, Screen.height / 2 - Utils.getY(dialog.height) / 2f, Utils.getX(dialog.width), Utils.getY(dialog.height));
 	}
 	public event ConfirmationExitDialog.OnClickEvent Exit_Button_Yes_OnClick;
 	public event ConfirmationExitDialog.OnClickEvent Exit_Button_No_OnClick;

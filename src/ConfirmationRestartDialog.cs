@@ -15,7 +15,7 @@ public class ConfirmationRestartDialog
 		this.button_yes = (GUISkin)Resources.Load("GUISkins/Game Play/Button_Yes", typeof(GUISkin));
 		this.button_no = (GUISkin)Resources.Load("GUISkins/Game Play/Button_No", typeof(GUISkin));
 		// The dialog is centred in the same way as the exit dialog, using the restart texture.
-		this.rect = new Rect((float)(Screen.width / 2) - Utils.getX(dialog.width) / 2f, (float)(Screen.height / 2) - Utils.getY(dialog.height) / 2f, Utils.getX(dialog.width), Utils.getY(dialog.height));
+		this.rect = new Rect(Screen.width / 2 - Utils.getX(dialog.width) / 2f, Screen.height / 2 - Utils.getY(dialog.height) / 2f, Utils.getX(dialog.width), Utils.getY(dialog.height));
 	}
 	public event ConfirmationRestartDialog.OnClickEvent Restart_Button_Yes_OnClick;
 	public event ConfirmationRestartDialog.OnClickEvent Restart_Button_No_OnClick;

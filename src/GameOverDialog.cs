@@ -21,7 +21,7 @@ public class GameOverDialog
 	private int crash;
 	private GUISkin Button_Restart_onpause;
 	private GUISkin leaderBoard;
-	private bool Check=false;
+	private bool isComplete=false;
 	public event GameOverDialog.OnClickEvent Button_Restart_OnClick;
 	public event GameOverDialog.OnClickEvent Button_MainMenu_OnClick;
 	public event GameOverDialog.OnClickEvent Button_Next_OnClick;
@@ -38,7 +38,7 @@ public class GameOverDialog
 		this.leaderBoard = (GUISkin)Resources.Load("GUISkins/Game Play/LeaderBoard",typeof(GUISkin));
 		this.Button_Restart_onpause = (GUISkin)Resources.Load("GUISkins/Game Play/Button_Restart_onpause", typeof(GUISkin));
 		// The dialog is raised 20 pixels and made 50 pixels taller than its scaled texture.
-		this.rect = new Rect((float)(Screen.width / 2) - Utils.getX(this.dialog.width) / 2f, (float)(Screen.height / 2) - Utils.getY(this.dialog.height) / 2f - 20f, Utils.getX(this.dialog.width), Utils.getY(this.dialog.height) + 50f);
+		this.rect = new Rect(Screen.width / 2 - Utils.getX(this.dialog.width) / 2f, Screen.height / 2 - Utils.getY(this.dialog.height) / 2f - 20f, Utils.getX(this.dialog.width), Utils.getY(this.dialog.height) + 50f);
 		this.button_next.label.fontSize = (int)Utils.getX(38f);
 		this.stars = new Texture2D[3];
 	}
@@ -55,7 +55,7 @@ public class GameOverDialog
 		{
 			this.isGameOverWithCrash = false;
 		}
-		this.starGained = (float)stars;
+		this.starGained = stars;
 		this.starGainedCounter = 0f;
 		if (crash == 0)
 		{
@@ -67,7 +67,7 @@ public class GameOverDialog
 			{
 				this.dialog = (Texture2D)Resources.Load("Game Over/gamecomplete dialog", typeof(Texture2D));
 				
-				this.Check = true;	
+				this.isComplete = true;	
 			}
 			else
 			{
@@ -125,14 +125,9 @@ public class GameOverDialog
 			float x = Utils.getX(300f);
 			if (!this.isGameOverWithCrash)
 			{
-				for (int i = 0; i < 3; i++)
-				{
-					x += Utils.getX(70f);
-				}
-				x = Utils.getX(300f);
 				for (int j = 0; j < 3; j++)
 				{
-					if ((float)j <= this.starsCounter)
+					if (j <= this.starsCounter)
 					{
 						GUI.DrawTexture(new Rect(x, this.rect.y + Utils.getY(60f), Utils.getX(this.stars[j].width), Utils.getY(this.stars[j].height)), this.stars[j]);
 						x += Utils.getX(70f);
@@ -141,21 +136,21 @@ public class GameOverDialog
 				GUI.skin = this.button_next;
 				this.button_next.label.fontSize = (int)Utils.getX(27f);
 				// The shown level number is the loaded scene index minus 3.
-				GUI.Label(new Rect(Utils.getX(320f), this.rect.y + Utils.getY(35f), Utils.getX(50f), Utils.getY(197f)), string.Concat((float)Application.loadedLevel - 3 + string.Empty));
+				GUI.Label(new Rect(Utils.getX(320f), this.rect.y + Utils.getY(35f), Utils.getX(50f), Utils.getY(197f)), Application.loadedLevel - 3 + string.Empty);
 			}
 			GUI.skin = this.button_mainmenu;
 			if (GUI.Button(new Rect(Utils.getX(197f), Utils.getY(320f), Utils.getX(this.button_mainmenu.button.active.background.width), Utils.getY(this.button_mainmenu.button.active.background.height)), string.Empty))
 			{
 				this.Button_MainMenu_OnClick();
 			}
-			float num = 490f;
+			float restartX;
 			if (this.isGameOverWithCrash)
 			{
-				num = Utils.getX(490f);
+				restartX = Utils.getX(490f);
 			}
 			else
 			{
-				num = Utils.getX(335f);
+				restartX = Utils.getX(335f);
 				// Next is offered only below scene index 23, and the restart button moves to fill
 				// the gap when it isn't.
 				if (Application.loadedLevel < 23)
@@ -168,20 +163,20 @@ public class GameOverDialog
 				}
 				else
 				{
-					num = Utils.getX(485f);
+					restartX = Utils.getX(485f);
 				}
 			}
-			if(this.Check){
+			if(this.isComplete){
 				GUI.skin = this.Button_Restart_onpause;
-				if (GUI.Button(new Rect(num + Utils.getX(-0.1f), Utils.getY(320f), Utils.getX(this.Button_Restart_onpause.button.active.background.width), Utils.getY(this.Button_Restart_onpause.button.active.background.height)), string.Empty))
+				if (GUI.Button(new Rect(restartX + Utils.getX(-0.1f), Utils.getY(320f), Utils.getX(this.Button_Restart_onpause.button.active.background.width), Utils.getY(this.Button_Restart_onpause.button.active.background.height)), string.Empty))
 				{
 					this.Button_Restart_OnClick();
 				}
 			}
-			if(!this.Check){
+			if(!this.isComplete){
 				GUI.skin = this.button_restart;
 			
-				if (GUI.Button(new Rect(num - Utils.getX(17f), Utils.getY(320f), Utils.getX(this.button_restart.button.active.background.width), Utils.getY(this.button_restart.button.active.background.height)), string.Empty))
+				if (GUI.Button(new Rect(restartX - Utils.getX(17f), Utils.getY(320f), Utils.getX(this.button_restart.button.active.background.width), Utils.getY(this.button_restart.button.active.background.height)), string.Empty))
 				{
 					this.Button_Restart_OnClick();
 				}

@@ -19,9 +19,9 @@ public class CameraSwitch : MonoBehaviour {
 		void Update () {
 				// Looked up again every frame, so the active car can change mid-level.
 				InsideCamera = CheckWhichCarIsEnabled ();
-				Ray CraneRay = hcamera.ScreenPointToRay(Input.mousePosition);
+				Ray ray = hcamera.ScreenPointToRay(Input.mousePosition);
 		if (Input.GetMouseButtonDown (0)) {
-						if (Physics.Raycast (CraneRay, out hit)) {
+						if (Physics.Raycast (ray, out hit)) {
 								if (hit.collider.gameObject == this.transform.gameObject) {
 			// Taps are ignored while paused, after game over, or while no car is marked.
 			if(!GameController.isGameover && !GameController.isPaused && InsideCamera != null){

@@ -309,7 +309,6 @@ public class CarController : MonoBehaviour {
                         
 			else
 			{
-			bool isAnyGas = false;
 			
 			// First pass: press and release phases per finger set the pedal and gear states. The
 			// gear flips only when a touch begins, so holding does not toggle it every frame.

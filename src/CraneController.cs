@@ -13,8 +13,8 @@ public class CraneController : MonoBehaviour {
 	bool unloaded;
 	public GameObject liftButton;
 	public GameObject DrobButton;
-	GameObject carnePickPosition = null;
-	GameObject carnedropPosition = null;
+	GameObject cranePickPosition = null;
+	GameObject craneDropPosition = null;
 	public GameObject CraneCam;
 	public GameObject trailer;
 	public GameObject trailerBack;
@@ -28,10 +28,10 @@ public class CraneController : MonoBehaviour {
 	public GameObject DestinationParking;
 		public GameObject cranearrow;
 		public GameObject trailerarrow;
-		bool slook;
+		bool lookAtDrop;
 	// Use this for initialization
 	void Start () {
-			slook = false;
+			lookAtDrop = false;
 			lookAttruck = false;
 			isAnimated = false;
 		unloaded = false;
@@ -39,8 +39,8 @@ public class CraneController : MonoBehaviour {
 			dropped = true;
 			picked = false;
 			rotateCam = false;
-		carnePickPosition= GameObject.Find ("carnePickPosition");
-		carnedropPosition= GameObject.Find ("carnedropPosition");
+		cranePickPosition= GameObject.Find ("carnePickPosition");
+		craneDropPosition= GameObject.Find ("carnedropPosition");
 	}
 	
 	// Update is called once per frame
@@ -53,7 +53,7 @@ public class CraneController : MonoBehaviour {
 		}
 		
 		// The arrow points at the pickup spot until the lift starts, then at the drop spot.
-		if(!slook)
+		if(!lookAtDrop)
 		{
 			cranearrow.transform.LookAt(pickParking.transform);
 		}else{
@@ -75,7 +75,7 @@ public class CraneController : MonoBehaviour {
 					// Freezing the body before moving it keeps physics from pushing the truck off
 					// the pickup pose while the crane works.
 					rigidbody.constraints = RigidbodyConstraints.FreezeAll;
-					transform.localPosition=carnePickPosition.transform.localPosition;
+					transform.localPosition=cranePickPosition.transform.localPosition;
 					transform.localRotation=Quaternion.Euler(0,0,0);
 				liftButton.gameObject.SetActive(true);
 			}
@@ -85,7 +85,7 @@ public class CraneController : MonoBehaviour {
 					rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 						dropParking.SetActive(false);
 					DestinationParking.SetActive(true);
-					transform.localPosition=carnedropPosition.transform.localPosition;
+					transform.localPosition=craneDropPosition.transform.localPosition;
 					transform.localRotation=Quaternion.Euler(0,0,0);
 					DrobButton.gameObject.SetActive(true);
 				}
@@ -105,7 +105,7 @@ public class CraneController : MonoBehaviour {
 				liftButton.gameObject.SetActive(false);
 					dropped=false;
 				transform.animation.Play("pick");
-					slook=true;
+					lookAtDrop=true;
 				// The load is attached partway through the pick clip, at length / 1.35, which is
 				// about 74% of its length. The body is freed and the camera reset when the clip
 				// ends.

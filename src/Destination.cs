@@ -17,7 +17,6 @@ public class Destination : MonoBehaviour {
 			public GameObject machine;
 			// Update is called once per frame
 				void Update () {
-				Ray CraneRay = Hcamera.ScreenPointToRay(Input.mousePosition);
 				// Uses the same 11-unit downward probe as the crane to detect the marker.
 				if (Physics.Raycast (transform.position, -Vector3.up, out hit, 11f)) {
 						Debug.DrawRay (transform.position, -Vector3.up, Color.red);

@@ -62,7 +62,7 @@ public class Detection : MonoBehaviour {
 	public Camera Controllercamera;
 	
 	// Variable for Excuvator move
-	private bool iSexcuvator;
+	private bool isLookingForParking;
 	private bool IsreadytomoveExcuvator;
 	private bool isdig;
 	private bool isup;
@@ -70,7 +70,7 @@ public class Detection : MonoBehaviour {
 	private bool isback;
 	private bool isrotateCamera;
 	private Quaternion defaultRotation;
-	private int t;
+	private int digAmount;
 	
 	
 	private bool stoptoexcuvate;
@@ -85,12 +85,12 @@ public class Detection : MonoBehaviour {
 		// To follow the car
 		smoothfollow=(SmoothFollow) GameObject.FindGameObjectWithTag("MainCamera").GetComponent("SmoothFollow");
 		// For Handling the Excuvator actions
-		iSexcuvator=true;
+		isLookingForParking=true;
 		
 		MainCamera=GameObject.Find("Main Camera");
 		
 		
-		t=0;
+		digAmount=0;
 		
 		
 	}
@@ -110,7 +110,7 @@ public class Detection : MonoBehaviour {
 				Ray ray = Controllercamera.ScreenPointToRay(Input.mousePosition);
 				
 				// For Moving the Excuvator in the desired position
-				if(iSexcuvator && Physics.Raycast(transform.position,-Vector3.up,out hit,11.0f)){   // If we have found the Parking
+				if(isLookingForParking && Physics.Raycast(transform.position,-Vector3.up,out hit,11.0f)){   // If we have found the Parking
 					Debug.Log(hit.collider.name);
 					if(hit.collider.gameObject==EXCUVATOR.ExcuvatorParking){
 						
@@ -123,7 +123,7 @@ public class Detection : MonoBehaviour {
 						// The button is shown at once, but its collider is switched on two seconds
 						// later, so it can't be tapped until then.
 						StartCoroutine(EnableTheButton());
-						iSexcuvator=false;
+						isLookingForParking=false;
 						// Rotate The Camera
 						isrotateCamera=true;
 								
@@ -247,7 +247,6 @@ public class Detection : MonoBehaviour {
 				// tag.
 				if(col.collider.tag=="parking"){
 						// For stopping the truck at the required position
-						CarController car=GameObject.FindGameObjectWithTag("ploughtruck").GetComponent<CarController>();
 						GameObject.FindGameObjectWithTag("ploughtruck").rigidbody.isKinematic=true;
 						SnowHeappsettings.NextControlTobeGiven.transform.root.rigidbody.isKinematic=false;
 					
@@ -353,17 +352,17 @@ public class Detection : MonoBehaviour {
 	// Decreasing the Heap size in Road
 	// Done after the hand of the excuvator holds the Snow
 	void DecreasetheHeapsize(){
-		// t grows by 10 on each dig, so the heap shrinks by 10, then 20, then 30 on each axis, and
-		// can go negative.
-		t+=10;
-		EXCUVATOR.SnowHeapOnRoad.transform.localScale=new Vector3(EXCUVATOR.SnowHeapOnRoad.transform.localScale.x-t,EXCUVATOR.SnowHeapOnRoad.transform.localScale.y-t,EXCUVATOR.SnowHeapOnRoad.transform.localScale.z-t);
+		// digAmount grows by 10 on each dig, so the heap shrinks by 10, then 20, then 30 on each
+		// axis, and can go negative.
+		digAmount+=10;
+		EXCUVATOR.SnowHeapOnRoad.transform.localScale=new Vector3(EXCUVATOR.SnowHeapOnRoad.transform.localScale.x-digAmount,EXCUVATOR.SnowHeapOnRoad.transform.localScale.y-digAmount,EXCUVATOR.SnowHeapOnRoad.transform.localScale.z-digAmount);
 	}
 	
 	void IncreaseTheHeapInTruck(){
-		Debug.Log(t);
+		Debug.Log(digAmount);
 		EXCUVATOR.SnowinTruck.SetActive(true);
-		// The truck load grows by the running total t, so after the second dig it rises by 20.
-		EXCUVATOR.SnowinTruck.transform.localScale=new Vector3(EXCUVATOR.SnowinTruck.transform.localScale.x,EXCUVATOR.SnowinTruck.transform.localScale.y+t,EXCUVATOR.SnowinTruck.transform.localScale.z);
+		// The truck load grows by the running total digAmount, so after the second dig it rises by 20.
+		EXCUVATOR.SnowinTruck.transform.localScale=new Vector3(EXCUVATOR.SnowinTruck.transform.localScale.x,EXCUVATOR.SnowinTruck.transform.localScale.y+digAmount,EXCUVATOR.SnowinTruck.transform.localScale.z);
 	}
 	
 	

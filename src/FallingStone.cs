@@ -20,18 +20,18 @@ public class FallingStone : MonoBehaviour {
 		
 				// Update is called once per frame
 				void Update () {
-						float s=	Time.timeSinceLevelLoad;
+						float seconds=	Time.timeSinceLevelLoad;
 						// The thresholds are seconds since level load. Movement is per frame, so
 						// its speed depends on the frame rate.
-						if (s<6) {
+						if (seconds<6) {
 								fallingObject.transform.Translate (0, 0, -0.01f);
 						}
-						if (s<10) {
+						if (seconds<10) {
 								transform.Rotate (new Vector3 (1.2f, 0, 2.5f));
 						}
 						// Between 10 and 11 seconds nothing moves; after 11 seconds the swap runs
 						// once, because the object is destroyed.
-						if (s > 11) {
+						if (seconds > 11) {
 								mainCamera.enabled = true;
 								fallCamera.enabled = false;
 								uiCamera.enabled = true;
